@@ -11,8 +11,6 @@ public class Attack : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Start always sets maxRange to 20, replacing any value set in the Inspector.
-		maxRange = 20f;
 		agent = GetComponent<NavMeshAgent> ();
 		anim = GetComponent<Animator> ();
 

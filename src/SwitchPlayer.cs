@@ -24,7 +24,7 @@ public class SwitchPlayer : MonoBehaviour {
             player1.transform.position = GunPosition.transform.position;
             player2.transform.position = temp;
             player2.SetActive(true);
-            player2.GetComponent<badPersonAi>().enabled=false;
+            player2.GetComponent<Attack>().enabled=false;
             Gun.SetActive(true);
 
     }

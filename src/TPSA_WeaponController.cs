@@ -84,6 +84,7 @@ public class TPSA_WeaponController : MonoBehaviour
         }
         if (CurrentSelectedWeapon != null)
         {
+            inventoryItem = PController.PInventory.GetItem(CurrentSelectedWeapon.WeaponId, TPSA_Object.Type.BulletBox);
             // The weapon's box count mirrors the inventory item every frame; with no item it is
             // forced to 0.
             if (inventoryItem != null)
@@ -134,9 +135,7 @@ public class TPSA_WeaponController : MonoBehaviour
                 {
                     crosshair = CurrentSelectedWeapon.Crosshair;
                 }
-                // Red, blue, green order is kept as written; only the alpha of 0.5 is meant to
-                // change here.
-                GUI.color = new Color(GUI.color.r, GUI.color.b, GUI.color.g, 0.5f);
+                GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 0.5f);
                 GUI.DrawTexture(new Rect(Screen.width / 2 - (crosshairCurretSize * .5f), Screen.height / 2 - crosshairCurretSize * .5f, crosshairCurretSize, crosshairCurretSize), crosshair, ScaleMode.ScaleToFit, true, 0);
             }
 

@@ -18,12 +18,10 @@ public class Timer2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Resetting to 0 instead of subtracting 1 loses the overflow past each second, so this
-		// count runs slightly slow.
 		curTime += Time.deltaTime;
 		
 		if(curTime>=1){
-			curTime = 0f;
+			curTime -= 1f;
 			seconds++;
 		}
 		
@@ -33,13 +31,12 @@ public class Timer2 : MonoBehaviour {
 			seconds=0;
 		}
 		
-		// Minutes always get a leading 0, so 10 minutes or more show three digits.
 		if (seconds < 10)
-			counterText.text = ("0" + minutes + ":" + "0" + seconds);
+			counterText.text = (minutes.ToString("00") + ":" + "0" + seconds);
 		
 		
 		if (seconds >= 10)
-			counterText.text = ("0" + minutes + ":" + "" + seconds);
+			counterText.text = (minutes.ToString("00") + ":" + "" + seconds);
 
 
 		print (Level + "level no");

@@ -41,8 +41,7 @@ public class TriggerEndPoint : MonoBehaviour {
 
 			camera_main.GetComponent<CameraShake>().enabled = true;
 			camera_main.GetComponent<CameraShake>().shakeDuration = 0.5f;
-			// Shake and particle last 0.5 seconds; a second bullet before then replaces part,
-			// leaving the earlier one undestroyed.
+			// Shake and particle last 0.5 seconds.
 			StartCoroutine("wait_for_it_heli");
 			
 		}
@@ -54,9 +53,10 @@ public class TriggerEndPoint : MonoBehaviour {
 	
 	IEnumerator wait_for_it_heli()
 	{
+		GameObject current = part;
 		yield return new WaitForSeconds(0.5f);
 		camera_main.GetComponent<CameraShake>().enabled = false;
-		Destroy(part);
+		Destroy(current);
 	}
 
 	IEnumerator wait_for_it()

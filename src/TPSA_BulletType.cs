@@ -1,0 +1,9 @@
+public class TPSA_BulletType
+{
+    public enum Type
+    {
+        Bullet,
+        Rocket,
+        Grenade
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TPSA_IKArmSolver
+{
+    public Transform Target;
+}

@@ -1,0 +1,7 @@
+public class TPSA_Object
+{
+    public enum Type
+    {
+        BulletBox
+    }
+}
