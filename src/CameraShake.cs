@@ -3,7 +3,7 @@ using UnityEngine;
 public class CameraShake : MonoBehaviour {
 
 	public float shakeDuration;
-	public float shakeAmount = 0.2f;
+	float shakeAmount = 0.2f;
 	Vector3 originalPosition;
 	bool shaking;
 
