@@ -93,9 +93,9 @@ namespace UnityEngine
 
         internal override void Step(float deltaTime)
         {
-            Vector3 way = destination - transform.position;
             if (hasDestination && !isStopped)
             {
+                Vector3 way = destination - transform.position;
                 transform.position = way.magnitude <= speed * deltaTime ? destination : transform.position + way.normalized * speed * deltaTime;
             }
         }
