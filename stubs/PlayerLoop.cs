@@ -134,7 +134,7 @@ namespace UnityEngine
         {
             if (target is GameObject g)
             {
-                foreach (GameObject child in scene.Where(c => c.transform.parent == g.transform).ToArray())
+                foreach (GameObject child in scene.Where(c => ReferenceEquals(c.transform.parent, g.transform)).ToArray())
                 {
                     Remove(child);
                 }
