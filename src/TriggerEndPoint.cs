@@ -55,7 +55,8 @@ public class TriggerEndPoint : MonoBehaviour {
 	{
 		GameObject current = part;
 		yield return new WaitForSeconds(0.5f);
-		camera_main.GetComponent<CameraShake>().enabled = false;
+		if (part == current)
+			camera_main.GetComponent<CameraShake>().enabled = false;
 		Destroy(current);
 	}
 

@@ -150,8 +150,10 @@ public class EnemyTests : Level
         end.SendMessage("OnTriggerEnter", second);
         Wait(Frame);
         Near(new Vector3(2, 0, 0), GameObject.Find("Explosion(Clone)").transform.position);
+        Assert.True(shake.enabled);
         Wait(Frame);
         Assert.Null(GameObject.Find("Explosion(Clone)"));
         Assert.False(shake.enabled);
+        Near(new Vector3(0, 1, 0), shake.transform.position);
     }
 }
