@@ -300,8 +300,7 @@ public class TPSA_WeaponController : MonoBehaviour
         // Clearing every weapon first guarantees at most one active weapon after the loop.
         DeactivateAllWeapons();
 
-        System.Array weaponsArray = Weapons;
-        foreach (TPSA_WeaponConfig w in weaponsArray)
+        foreach (TPSA_WeaponConfig w in Weapons)
         {
             if (w.WeaponId == weaponId)
             {
@@ -322,9 +321,7 @@ public class TPSA_WeaponController : MonoBehaviour
 
     public TPSA_WeaponConfig GetWeaponById(int id)
     {
-        System.Array weaponsArray = Weapons;
-
-        foreach (TPSA_WeaponConfig w in weaponsArray)
+        foreach (TPSA_WeaponConfig w in Weapons)
         {
             if (w.WeaponId == id)
             {
@@ -367,9 +364,7 @@ public class TPSA_WeaponController : MonoBehaviour
 
     public bool HasWeaponId(int id)
     {
-        System.Array weaponsArray = Weapons;
-
-        foreach (TPSA_WeaponConfig w in weaponsArray)
+        foreach (TPSA_WeaponConfig w in Weapons)
         {
             if (w.WeaponId == id && w.HasWeapon)
             {
@@ -381,10 +376,7 @@ public class TPSA_WeaponController : MonoBehaviour
     }
     public bool HasWeaponIdAndNeedsToReload(int id)
     {
-        System.Array weaponsArray = Weapons;
-        int start = 0;
-        int end = weaponsArray.Length;
-        for (int k = start; k < end; k++)
+        for (int k = 0; k < Weapons.Length; k++)
         {
             if (Weapons[k].WeaponId == id && Weapons[k].HasWeapon && Weapons[k].BulletsLeft < Weapons[k].MaxBullets)
             {
@@ -399,8 +391,7 @@ public class TPSA_WeaponController : MonoBehaviour
     {
         int ret = 0;
 
-        System.Array weaponsArray = Weapons;
-        int max = weaponsArray.Length;
+        int max = Weapons.Length;
         if (max > 0)
         {
             for (int i = 0; i < max; i++)
@@ -477,9 +468,9 @@ public class TPSA_WeaponController : MonoBehaviour
         CurrentSelectedWeapon.MuzzleFlashPosition.transform.localRotation *= Quaternion.Euler(0, 0, Random.Range(0, 360));
 
         Quaternion rotation = CurrentSelectedWeapon.MuzzleFlashPosition.transform.rotation;
-        Vector3 postion = CurrentSelectedWeapon.MuzzleFlashPosition.transform.position;
+        Vector3 position = CurrentSelectedWeapon.MuzzleFlashPosition.transform.position;
 
-        GameObject gm_particle = Instantiate(CurrentSelectedWeapon.MuzzleFlash, postion, rotation) as GameObject;
+        GameObject gm_particle = Instantiate(CurrentSelectedWeapon.MuzzleFlash, position, rotation) as GameObject;
 
         TPSA_Utils.SetParentToObject(gm_particle, CurrentSelectedWeapon.MuzzleFlashPosition);
     }
@@ -583,8 +574,7 @@ public class TPSA_WeaponController : MonoBehaviour
     public bool UseBulletBox(int WeaponId)
     {
 
-        System.Array weaponsArray = Weapons;
-        int max = weaponsArray.Length;
+        int max = Weapons.Length;
 
         for (int i = 0; i < max; i++)
         {
@@ -672,8 +662,8 @@ public class TPSA_WeaponController : MonoBehaviour
     private GameObject InstantiateParticle(RaycastHit hit, GameObject particle)
     {
         Quaternion rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
-        Vector3 postion = hit.point;
-        GameObject particleGM = Instantiate(particle, postion, rotation) as GameObject;
+        Vector3 position = hit.point;
+        GameObject particleGM = Instantiate(particle, position, rotation) as GameObject;
 
         // Parenting the effect to the hit object makes it move with that object.
         particleGM.transform.parent = hit.transform;
@@ -827,8 +817,8 @@ public class TPSA_WeaponController : MonoBehaviour
         r.GetComponent<Collider>().isTrigger = false;
 
         // Zeroing velocity first makes the impulse the only starting motion.
-        r.GetComponent<Rigidbody>().velocity = Vector3.zero;
-        r.GetComponent<Rigidbody>().AddForce(PController.GetStartingVelocity(), ForceMode.Impulse);
+        r.velocity = Vector3.zero;
+        r.AddForce(PController.GetStartingVelocity(), ForceMode.Impulse);
     }
 
     #endregion
