@@ -20,12 +20,11 @@ public class GenerateEnemies : MonoBehaviour {
 	}
 	
 	void GenerateObjects () {
-		int i = 0;
 		for(int spawnIndex=0; spawnIndex < spawnPoints.Length; spawnIndex++){
 			Vector3 position = spawnPoints[spawnIndex].position;
-			GameObject temp = Instantiate(ObjectToGenerate,position,Quaternion.identity) as GameObject;
-			temp.GetComponent<ChangeShootingPoint>().shootingPoint =shootingPos[i++];
-			temp.SetActive(true);
+			GameObject enemy = Instantiate(ObjectToGenerate,position,Quaternion.identity) as GameObject;
+			enemy.GetComponent<ChangeShootingPoint>().shootingPoint =shootingPos[spawnIndex];
+			enemy.SetActive(true);
 		}
 	}
 
@@ -34,16 +33,15 @@ public class GenerateEnemies : MonoBehaviour {
 			return;
 				}
 		print ("coming next");
-		int i = 0;
 		for(int spawnIndex=0; spawnIndex < spawnPoints.Length; spawnIndex++){
 			Vector3 position = transform.position;
-			GameObject temp = Instantiate(ObjectToGenerate,position,Quaternion.identity) as GameObject;
+			GameObject enemy = Instantiate(ObjectToGenerate,position,Quaternion.identity) as GameObject;
 			// shootingPos is indexed in step with spawnPoints, so it needs at least
 			// spawnPoints.Length entries.
-			temp.GetComponent<ChangeShootingPoint>().shootingPoint =shootingPos[i++];
+			enemy.GetComponent<ChangeShootingPoint>().shootingPoint =shootingPos[spawnIndex];
 			// Later waves reach their shooting positions in 1 second.
-			temp.GetComponent<ChangeShootingPoint>().timeForChange = 1f;
-			temp.SetActive(true);
+			enemy.GetComponent<ChangeShootingPoint>().timeForChange = 1f;
+			enemy.SetActive(true);
 		}
 	}
 

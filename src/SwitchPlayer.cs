@@ -7,7 +7,7 @@ public class SwitchPlayer : MonoBehaviour {
     public GameObject player2;
     public GameObject GunPosition;
     public GameObject player1;
-    Vector3 temp;
+    Vector3 playerPosition;
     void Start () {
 
         // Throws if no object tagged Player exists when Start runs.
@@ -19,10 +19,10 @@ public class SwitchPlayer : MonoBehaviour {
     public void OnClick_Switch(){
         player1.SetActive(true);
         // Read before player1 moves, so player2 takes the tagged Player's old spot.
-        temp = GameObject.FindGameObjectWithTag("Player").transform.position;
+        playerPosition = GameObject.FindGameObjectWithTag("Player").transform.position;
        
             player1.transform.position = GunPosition.transform.position;
-            player2.transform.position = temp;
+            player2.transform.position = playerPosition;
             player2.SetActive(true);
             player2.GetComponent<Attack>().enabled=false;
             Gun.SetActive(true);
