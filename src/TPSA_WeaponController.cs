@@ -193,11 +193,11 @@ public class TPSA_WeaponController : MonoBehaviour
             int index = GetCurrentWeaponIndex();
             // Stepping past the last slot leaves the player with no weapon instead of wrapping to
             // the first.
-            int iP = index + 1;
+            int nextIndex = index + 1;
 
             DeactivateSelectedWeapon();
 
-            if (iP > (iMax - 1))
+            if (nextIndex > (iMax - 1))
             {
                 DeactivateAllWeapons();
             }
@@ -205,7 +205,7 @@ public class TPSA_WeaponController : MonoBehaviour
             {
                 bool foundWeapon = false;
 
-                for (int i = iP; i < iMax; i++)
+                for (int i = nextIndex; i < iMax; i++)
                 {
                     if (Weapons[i].HasWeapon)
                     {
@@ -236,19 +236,19 @@ public class TPSA_WeaponController : MonoBehaviour
         {
             int index = GetCurrentWeaponIndex();
 
-            int iP = index - 1;
+            int previousIndex = index - 1;
 
-            print("Previos weapon: number :" + iP);
+            print("Previos weapon: number :" + previousIndex);
             
             DeactivateSelectedWeapon();
 
             // Stepping below slot 0 empties the hands; from nothing selected, backward starts at
             // the last slot.
-            if (iP >= 0)
+            if (previousIndex >= 0)
             {
                 bool foundWeapon = false;
 
-                for (int i = iP; i >= 0; i--)
+                for (int i = previousIndex; i >= 0; i--)
                 {
                     if (Weapons[i].HasWeapon)
                     {
